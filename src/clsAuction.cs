@@ -205,8 +205,9 @@ namespace DraraLin
             // OnAuctionUpdated nor calls Save.
             Update();
 
-            // The picture is fetched only when no file named after the item ID exists yet.
-            if (!System.IO.File.Exists(@".\Images\" + strItemID))
+            // The picture is fetched only when there is item data and no file named after the item
+            // ID exists yet.
+            if (EBayItem != null && !System.IO.File.Exists(@".\Images\" + strItemID))
             {
                 SaveImage();
             }
@@ -343,7 +344,6 @@ namespace DraraLin
 
         public string GetItemLeftTimeStr()
         {
-            TimeZoneInfo pacificTime = TimeZoneInfo.FindSystemTimeZoneById("Pacific Standard Time");
             DateTime ebayDate = TimeZoneInfo.ConvertTimeFromUtc(EBayItem.ListingDetails.EndTime, TimeZoneInfo.Local);
 
             string strRetVal = "0";

@@ -2,7 +2,6 @@ namespace DraraLin {
     using eBay.Service.Call;
     using eBay.Service.Core.Sdk;
     using eBay.Service.Core.Soap;
-    using eBay.Service.Util;
     using System;
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
@@ -31,12 +30,12 @@ namespace DraraLin {
             //Read current styles, to be sure, that we don't overwrite
             //any existing styles
             styles =
-                (ListViewExtendedStyles)SendMessage(control.Handle, (int)MyConstants.LVM_GETEXTENDEDLISTVIEWSTYLE,
+                (ListViewExtendedStyles)SendMessage(control.Handle, (int)ListViewMessages.GetExtendedStyle,
                 0, 0);
             //Adding new style...
             styles |= exStyle;
             //...and write the style back.
-            SendMessage(control.Handle, (int)MyConstants.LVM_SETEXTENDEDLISTVIEWSTYLE, 0, (int)styles);
+            SendMessage(control.Handle, (int)ListViewMessages.SetExtendedStyle, 0, (int)styles);
         }
 
         //Enable DoubleBuffer
@@ -46,13 +45,13 @@ namespace DraraLin {
             // Read the current style
             styles =
                 (ListViewExtendedStyles)SendMessage(
-                control.Handle, (int)MyConstants.LVM_GETEXTENDEDLISTVIEWSTYLE, 0, 0);
+                control.Handle, (int)ListViewMessages.GetExtendedStyle, 0, 0);
 
             // Enable the double buffer and border select styles by using the bitwise OR operator
             styles |= (ListViewExtendedStyles.DoubleBuffer | ListViewExtendedStyles.BorderSelect);
 
             // Write the new style
-            SendMessage(control.Handle, (int)MyConstants.LVM_SETEXTENDEDLISTVIEWSTYLE, 0, (int)styles);
+            SendMessage(control.Handle, (int)ListViewMessages.SetExtendedStyle, 0, (int)styles);
         }
 
         //Disable DoubleBuffer
@@ -60,13 +59,13 @@ namespace DraraLin {
             ListViewExtendedStyles styles;
             styles =
                 (ListViewExtendedStyles)SendMessage(
-                control.Handle, (int)MyConstants.LVM_GETEXTENDEDLISTVIEWSTYLE, 0, 0);
+                control.Handle, (int)ListViewMessages.GetExtendedStyle, 0, 0);
             //Clear the flags DoubleBuffer and BorderSelect if they are set
             styles -= (styles & ListViewExtendedStyles.DoubleBuffer);
             styles -= (styles & ListViewExtendedStyles.BorderSelect);
             // A zero wparam makes every bit come from lparam, so the full value read above must be
             // written back, not just the changed flags.
-            SendMessage(control.Handle, (int)MyConstants.LVM_SETEXTENDEDLISTVIEWSTYLE, 0, (int)styles);
+            SendMessage(control.Handle, (int)ListViewMessages.SetExtendedStyle, 0, (int)styles);
         }
 
     } //end class ListViewHelper

@@ -79,8 +79,6 @@ namespace DraraLin
 
         public static object[] GetAuctionsData(string strItemID)
         {
-            AuctionsList = new clsAuctionsCollection();
-
             if (string.IsNullOrEmpty(strItemID))
                 return null;
             // Only ASCII digits pass, because the ID is concatenated into SQL; "12a", " 12" or
@@ -117,9 +115,11 @@ namespace DraraLin
             oTh.Start();
         }
 
-        public static void ExecSQL(string strSQL)
+        public static void ExecSQL(string strSQL, params object[] aParams)
         {
                 OleDbCommand cmd = new OleDbCommand(strSQL, gConn);
+                foreach (object oParam in aParams)
+                    cmd.Parameters.AddWithValue("?", oParam);
                 cmd.ExecuteNonQuery();
         }
   }

@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace DraraLin
+{
+    public partial class frmSplash : Form
+    {
+        public frmSplash()
+        {
+            InitializeComponent();
+        }
+    }
+}
