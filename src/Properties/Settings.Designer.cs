@@ -51,7 +51,7 @@ namespace DraraLin.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Sounds\\OffLine.wav")]
+        [global::System.Configuration.DefaultSettingValueAttribute(".\\Sounds\\OffLine.wav")]
         public string sndOffLine {
             get {
                 return ((string)(this["sndOffLine"]));
@@ -63,7 +63,7 @@ namespace DraraLin.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Sounds\\Error.wav")]
+        [global::System.Configuration.DefaultSettingValueAttribute(".\\Sounds\\Error.wav")]
         public string sndError {
             get {
                 return ((string)(this["sndError"]));
@@ -75,7 +75,7 @@ namespace DraraLin.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Sounds\\Won.wav")]
+        [global::System.Configuration.DefaultSettingValueAttribute(".\\Sounds\\Won.wav")]
         public string sndWon {
             get {
                 return ((string)(this["sndWon"]));
@@ -87,7 +87,7 @@ namespace DraraLin.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Sounds\\NotWin.wav")]
+        [global::System.Configuration.DefaultSettingValueAttribute(".\\Sounds\\NotWin.wav")]
         public string sndNotWin {
             get {
                 return ((string)(this["sndNotWin"]));
@@ -99,7 +99,7 @@ namespace DraraLin.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Sounds\\CloseToEnd.wav")]
+        [global::System.Configuration.DefaultSettingValueAttribute(".\\Sounds\\CloseToEnd.wav")]
         public string sndCloseToEnd {
             get {
                 return ((string)(this["sndCloseToEnd"]));
@@ -111,7 +111,7 @@ namespace DraraLin.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Sounds\\OutBid.wav")]
+        [global::System.Configuration.DefaultSettingValueAttribute(".\\Sounds\\OutBid.wav")]
         public string sndOutBid {
             get {
                 return ((string)(this["sndOutBid"]));
