@@ -65,17 +65,15 @@ namespace DraraLin
       [In, MarshalAs(UnmanagedType.Bool)] bool fCreation,
       [In, MarshalAs(UnmanagedType.U4)] uint dwReserved);
 
-    /// <summary>
-    /// With no PreserveSig, the runtime treats the int result as a trailing out parameter and
-    /// throws COMException on a failing HRESULT.
-    /// </summary>
+    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [return: MarshalAs(UnmanagedType.I4)]
     int GetClipboardData(
     [In, MarshalAs(UnmanagedType.U4)] uint dwReserved,
     out object data);
 
     /// <summary>
-    /// lpmsg and hwndParent are pointer-sized, so the slot layout holds in both 32-bit and 64-bit
-    /// processes.
+    /// lpmsg, hwndParent and lprcPosRect are pointer-sized, so the slot layout holds in both 32-bit
+    /// and 64-bit processes.
     /// </summary>
     [method: MethodImpl(MethodImplOptions.PreserveSig)]
     [return: MarshalAs(UnmanagedType.I4)]
@@ -85,7 +83,7 @@ namespace DraraLin
       [In, MarshalAs(UnmanagedType.Interface)] IOleClientSite pActiveSite,
       [In, MarshalAs(UnmanagedType.I4)] int lindex,
       [In] nint hwndParent,
-      [In] RECT lprcPosRect);
+      [In] ref RECT lprcPosRect);
 
     [method: MethodImpl(MethodImplOptions.PreserveSig)]
     [return: MarshalAs(UnmanagedType.I4)]

@@ -10,7 +10,7 @@ namespace DraraLin
 {
     static class Program
     {
-        private const string KeysURL = @"http://keys.example/Keys/";
+        private const string KeysURL = @"https://keys.example/Keys/";
 
         // eBay API parameters
         public static string ApplicationID;

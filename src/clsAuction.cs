@@ -395,9 +395,8 @@ namespace DraraLin
 
                     // The file has no extension. Its name must match the existence check in the
                     // constructor.
-                    FileStream sOut = new FileStream(@".\Images\" + strItemID, FileMode.Create);
-                    sOut.Write(bData, 0, bData.Length);
-                    sOut.Close();
+                    using (FileStream sOut = new FileStream(@".\Images\" + strItemID, FileMode.Create))
+                        sOut.Write(bData, 0, bData.Length);
                 }
                 catch
                 { }
@@ -410,9 +409,8 @@ namespace DraraLin
                 {
                     byte[] bData = Client2.DownloadData(EBayItem.PictureDetails.PictureURL[0]);
 
-                    FileStream sOut = new FileStream(@".\Images\" + strItemID, FileMode.Create);
-                    sOut.Write(bData, 0, bData.Length);
-                    sOut.Close();
+                    using (FileStream sOut = new FileStream(@".\Images\" + strItemID, FileMode.Create))
+                        sOut.Write(bData, 0, bData.Length);
                 }
                 catch
                 { }

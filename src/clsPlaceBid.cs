@@ -202,6 +202,8 @@ namespace DraraLin
         private void SignIn(bool bTestEnv)
         {
             // Create The Browser
+            if (wb != null)
+                wb.Dispose();
             wb = new clsExWb();
 
             String strlgnURL;
@@ -303,7 +305,7 @@ namespace DraraLin
                     return false;
                 }
 
-                frmBidEbay.GetElementsByTagName("input").GetElementsByName("maxbid")[0].SetAttribute("value", Auction.dPlacedBidAmount.ToString());
+                frmBidEbay.GetElementsByTagName("input").GetElementsByName("maxbid")[0].SetAttribute("value", Auction.dPlacedBidAmount.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 frmBidEbay.InvokeMember("submit");
                 
                 if (!Wait(30) || !wb.Url.AbsoluteUri.ToLower().Contains("makebid"))
@@ -342,8 +344,14 @@ namespace DraraLin
         private bool Wait(int nWait)
         {
             bool bNormalExit = false;
+            DateTime dtWait = DateTime.Now.AddSeconds(nWait);
 
-            for (DateTime dtWait = DateTime.Now.AddSeconds(nWait); dtWait > DateTime.Now; )
+            // A submitted form starts loading only on a later message, so the page that is still
+            // Complete is waited out first
+            while (wb.ReadyState == WebBrowserReadyState.Complete && dtWait > DateTime.Now)
+                Application.DoEvents();
+
+            for (; dtWait > DateTime.Now; )
             {
                 Application.DoEvents();
 
@@ -366,6 +374,9 @@ namespace DraraLin
         {
             this.tmSniper.Enabled = false;
             this.bIsStarted = false;
+
+            this.tmSniper.Tick -= new EventHandler(tmSniper_Tick);
+            this.tmSniper.Dispose();
         }
 
         public void Start()

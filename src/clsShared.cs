@@ -75,6 +75,7 @@ namespace DraraLin
                 clsCUR.dtNextUpdate = DateTime.Now;
                 AuctionsList.Add(clsCUR);
             }
+            rd.Close();
         }
 
         public static object[] GetAuctionsData(string strItemID)
@@ -98,8 +99,10 @@ namespace DraraLin
                 object[] objColumns = new object[rd.FieldCount];
                 rd.GetValues(objColumns);
 
+                rd.Close();
                 return objColumns;
             }
+            rd.Close();
             return null;
         }
 

@@ -161,8 +161,9 @@ namespace DraraLin.Tests
         }
     }
 
-    // Serves the given paths to WebClient as a proxy on this machine would, so the key and ad
-    // servers that the code names are reached here.
+    // Serves the given addresses to WebClient as a proxy on this machine would, so the key and ad
+    // servers that the code names are reached here; https addresses are answered in the process,
+    // as no TLS server runs here.
     class FakeServer : IDisposable
     {
         HttpListener Listener = new HttpListener();
@@ -174,6 +175,8 @@ namespace DraraLin.Tests
             Listener.Prefixes.Add("http://*:" + nPort + "/");
             Listener.Start();
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + nPort);
+            WebRequest.RegisterPrefix("https://", new FakeHttpsRequest());
+            FakeHttpsRequest.Files = Files;
             new Thread(() =>
             {
                 for (;;)
@@ -188,7 +191,7 @@ namespace DraraLin.Tests
                     {
                         return;
                     }
-                    if (Files.TryGetValue(Ctx.Request.Url.AbsolutePath, out bData))
+                    if (Files.TryGetValue(Ctx.Request.RawUrl, out bData))
                         Ctx.Response.OutputStream.Write(bData, 0, bData.Length);
                     else
                         Ctx.Response.StatusCode = 404;
@@ -200,7 +203,44 @@ namespace DraraLin.Tests
         public void Dispose()
         {
             WebRequest.DefaultWebProxy = OldProxy;
+            FakeHttpsRequest.Files = new Dictionary<string, byte[]>();
             Listener.Close();
+        }
+    }
+
+    class FakeHttpsRequest : WebRequest, IWebRequestCreate
+    {
+        public static Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
+        Uri Address;
+
+        public override string Method { get; set; }
+
+        public WebRequest Create(Uri uri)
+        {
+            return new FakeHttpsRequest { Address = uri };
+        }
+
+        public override WebResponse GetResponse()
+        {
+            byte[] bData;
+            if (!Files.TryGetValue(Address.AbsoluteUri, out bData))
+                throw new WebException("Not found");
+            return new FakeHttpsResponse { Data = bData };
+        }
+    }
+
+    class FakeHttpsResponse : WebResponse
+    {
+        public byte[] Data;
+
+        public override long ContentLength
+        {
+            get { return Data.Length; }
+        }
+
+        public override Stream GetResponseStream()
+        {
+            return new MemoryStream(Data);
         }
     }
 }

@@ -46,7 +46,7 @@ namespace DraraLin.Tests
             Assert.Equal("YOUR_APP_ID", Program.ApplicationID);
 
             byte[] bKeys = Encoding.UTF8.GetBytes("<NewDataSet><Keys><DID>dev1</DID><AID>app1</AID><CID>cert1</CID><RNM>ru1</RNM></Keys></NewDataSet>");
-            using (new FakeServer(new Dictionary<string, byte[]> { { "/Keys/Keys.xml", bKeys } }))
+            using (new FakeServer(new Dictionary<string, byte[]> { { "https://keys.example/Keys/Keys.xml", bKeys } }))
                 Program.SetParam();
             Assert.Equal(new[] { "dev1", "app1", "cert1", "ru1" }, new[] { Program.DeveloperID, Program.ApplicationID, Program.CertificateID, Program.RuName });
 
@@ -61,7 +61,7 @@ namespace DraraLin.Tests
         public void AdsAreRefreshedSkippingFailedDownloadsAndShown()
         {
             DateTime dtLastUpdate = Settings.Default.LastAdvUpdate;
-            using (new FakeServer(new Dictionary<string, byte[]> { { "/Adv/2.gif", File.ReadAllBytes("eBay/picture.png") } }))
+            using (new FakeServer(new Dictionary<string, byte[]> { { "http://ads.example/Adv/2.gif", File.ReadAllBytes("eBay/picture.png") } }))
                 new clsAdvUpdater().CheckForUpdate();
 
             Assert.True(File.Exists("Adv/2.gif"));

@@ -105,6 +105,11 @@ namespace System.Data.OleDb
         {
             return rd.GetValues(values);
         }
+
+        public void Close()
+        {
+            rd.Close();
+        }
     }
 
     public class OleDbDataAdapter
