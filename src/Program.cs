@@ -41,8 +41,8 @@ namespace DraraLin
             SetParam();
             clsShared.SetDBConn();
 
-            clsAdvUpdater UpdTest = new clsAdvUpdater();
-            UpdTest.CheckForUpdate();
+            clsAdvUpdater AdvUpdater = new clsAdvUpdater();
+            AdvUpdater.CheckForUpdate();
 
             Application.Run(new frmMain());
         }

@@ -45,7 +45,7 @@ namespace DraraLin
 
                 try
                 {
-                    Client.DownloadFile("http://ads.example/Adv/Adv.xml", @".\Adv\Update\Adv.xml");
+                    Client.DownloadFile(AdvURL + "Adv.xml", @".\Adv\Update\Adv.xml");
                     
                     File.Delete(@".\Adv\Adv.xml");
                     File.Move(@".\Adv\Update\Adv.xml", @".\Adv\Adv.xml");

@@ -21,7 +21,7 @@ namespace DraraLin
         {
             ApiContext apiContext;
             apiContext = clsEbayHelper.GetApiContext(strUserToken);
-            apiContext.Site = SiteCodeType.US; ;
+            apiContext.Site = SiteCodeType.US;
             apiContext.CallRetry = clsEbayHelper.GetCallRetry();
             GetItemCall apiCall = new GetItemCall(apiContext);
             apiCall.DetailLevelList.Add(DetailLevelCodeType.ReturnAll);

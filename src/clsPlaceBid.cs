@@ -65,7 +65,7 @@ namespace DraraLin
 
             tmSniper.Enabled = false;
 
-            #region CheckyerForStages
+            #region CheckForStages
             #region StageAttack
             if (nStage == 0)
             {
@@ -128,7 +128,7 @@ namespace DraraLin
                 }
             }
             #endregion
-            #region Stage KISAFTERA
+            #region StagePlaceBid
             else if (nStage == 2)
             {
                 DateTime dtEndTime = Auction.GetItemEndTime();
