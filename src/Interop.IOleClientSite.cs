@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace DraraLin
@@ -15,22 +14,22 @@ namespace DraraLin
     /// PreserveSig keeps the HRESULT as the int result, so failure codes arrive as values instead
     /// of exceptions.
     /// </summary>
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     int SaveObject();
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     int GetMoniker([In] [MarshalAs(UnmanagedType.U4)] int dwAssign, [In] [MarshalAs(UnmanagedType.U4)] int dwWhichMoniker, [MarshalAs(UnmanagedType.Interface)] out object moniker);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     int GetContainer(out object container);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     int ShowObject();
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     int OnShowWindow(int fShow);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     int RequestNewObjectLayout();
   }
 }

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace DraraLin
@@ -12,16 +11,16 @@ namespace DraraLin
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
   public interface IOleControl
   {
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     int GetControlInfo([Out] object pCI);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     int OnMnemonic([In] ref MSG pMsg);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     int OnAmbientPropertyChange(int dispID);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     int FreezeEvents(int bFreeze);
   }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 
@@ -19,12 +18,12 @@ namespace DraraLin
     /// Every PreserveSig member returns the raw HRESULT, where 0 means success. Callers must check
     /// it themselves.
     /// </summary>
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int SetClientSite(
     [In, MarshalAs(UnmanagedType.Interface)] IOleClientSite pClientSite);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int GetClientSite([MarshalAs(UnmanagedType.Interface)] out IOleClientSite site);
 
@@ -32,23 +31,23 @@ namespace DraraLin
     /// Both names are passed as null-terminated UTF-16 copies that the marshaler frees after the
     /// call.
     /// </summary>
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int SetHostNames(
     [In, MarshalAs(UnmanagedType.LPWStr)] string szContainerApp,
     [In, MarshalAs(UnmanagedType.LPWStr)] string szContainerObj);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int Close([In, MarshalAs(UnmanagedType.U4)] uint dwSaveOption);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int SetMoniker(
     [In, MarshalAs(UnmanagedType.U4)] uint dwWhichMoniker,
     [In, MarshalAs(UnmanagedType.Interface)] object pmk);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int GetMoniker(
     [In, MarshalAs(UnmanagedType.U4)] uint dwAssign,
@@ -58,14 +57,14 @@ namespace DraraLin
     /// <summary>
     /// fCreation is marshaled as a 4-byte Win32 BOOL, not a 1-byte value.
     /// </summary>
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int InitFromData(
       [In, MarshalAs(UnmanagedType.Interface)] object pDataObject,
       [In, MarshalAs(UnmanagedType.Bool)] bool fCreation,
       [In, MarshalAs(UnmanagedType.U4)] uint dwReserved);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int GetClipboardData(
     [In, MarshalAs(UnmanagedType.U4)] uint dwReserved,
@@ -75,29 +74,29 @@ namespace DraraLin
     /// lpmsg, hwndParent and lprcPosRect are pointer-sized, so the slot layout holds in both 32-bit
     /// and 64-bit processes.
     /// </summary>
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int DoVerb(
       [In, MarshalAs(UnmanagedType.I4)] int iVerb,
-      [In] nint lpmsg,
+      [In] IntPtr lpmsg,
       [In, MarshalAs(UnmanagedType.Interface)] IOleClientSite pActiveSite,
       [In, MarshalAs(UnmanagedType.I4)] int lindex,
-      [In] nint hwndParent,
+      [In] IntPtr hwndParent,
       [In] ref RECT lprcPosRect);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int EnumVerbs(out object e);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int OleUpdate();
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int IsUpToDate();
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int GetUserClassID(
     [In, Out] ref Guid pClsid);
@@ -106,18 +105,18 @@ namespace DraraLin
     /// The marshaler copies the returned native string into userType and frees the native buffer
     /// with CoTaskMemFree.
     /// </summary>
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int GetUserType([In, MarshalAs(UnmanagedType.U4)] uint dwFormOfType, [MarshalAs(UnmanagedType.LPWStr)] out string userType);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int SetExtent(
       [In, MarshalAs(UnmanagedType.U4)] uint dwDrawAspect,
       [In] object pSizel);
 
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int GetExtent(
       [In, MarshalAs(UnmanagedType.U4)] uint dwDrawAspect,
@@ -126,28 +125,28 @@ namespace DraraLin
     /// <summary>
     /// Keep the cookie. It is the value Unadvise needs to detach the same sink.
     /// </summary>
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int Advise(
       [In, MarshalAs(UnmanagedType.Interface)] IAdviseSink pAdvSink,
       out int cookie);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int Unadvise(
        [In, MarshalAs(UnmanagedType.U4)] int dwConnection);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int EnumAdvise(out object e);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int GetMiscStatus(
       [In, MarshalAs(UnmanagedType.U4)] uint dwAspect,
       out int misc);
 
-    [method: MethodImpl(MethodImplOptions.PreserveSig)]
+    [PreserveSig]
     [return: MarshalAs(UnmanagedType.I4)]
     int SetColorScheme(
        [In] object pLogpal
