@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading;
 
@@ -20,7 +21,7 @@ namespace DraraLin
             Sound = new Audio(strSoundFile);
             Sound.Play();
 
-            while((Sound.CurrentPosition) < (Sound.StopPosition/1e+7))
+            while((Sound.CurrentPosition) < (Sound.StopPosition/TimeSpan.TicksPerSecond))
             {
                 Thread.Sleep(100);
             }
