@@ -60,7 +60,7 @@ namespace DraraLin
         public int nItemIndex;
 
         eBay.Service.Core.Soap.ItemType eBayItem;
-        eBay.Service.Core.Soap.ItemType ePrevBayItem;
+        eBay.Service.Core.Soap.ItemType prevEBayItem;
 
         bool bIsInitializing = true;
 
@@ -76,13 +76,13 @@ namespace DraraLin
                 try
                 {
                     string strItemID = this.eBayItem.ItemID;
-                    this.ePrevBayItem = eBayItem;
+                    this.prevEBayItem = eBayItem;
                 }
                 catch
                 {
                 }
 
-                return this.ePrevBayItem;
+                return this.prevEBayItem;
             }
             set
             {
